@@ -22,7 +22,7 @@ namespace SampleApplication
       public readonly TabPage LinkTabPage = new TabPage { Name = "linkTabPage", Text = "Link" };
       public readonly TreeView Tree = new TreeView { Name = "tree", Dock = DockStyle.Fill };
       public readonly LinkLabel HelpLinkLabel = new LinkLabel { Name = "helpLinkLabel", Text = "Help" };
-      public readonly MenuStrip Menu = new MenuStrip { Name = "menu" };
+      public readonly MenuStrip MenuBar = new MenuStrip { Name = "menu" };
       public readonly Label StatusLabel = new Label { Name = "statusLabel", AutoSize = true };
 
       public SampleForm()
@@ -42,7 +42,7 @@ namespace SampleApplication
          fileMenuItem.DropDownItems.Add(new ToolStripMenuItem("&New", null, WriteStatus) { Name = "newMenuItem" });
          fileMenuItem.DropDownItems.Add(recentMenuItem);
          recentMenuItem.DropDownItems.Add(new ToolStripMenuItem("&Report", null, WriteStatus) { Name = "reportMenuItem" });
-         Menu.Items.Add(fileMenuItem);
+         MenuBar.Items.Add(fileMenuItem);
 
          CopyButton.Click += (sender, e) => StatusLabel.Text = NameTextBox.Text;
          MessageButton.Click += (sender, e) => MessageBox.Show("Hello from the sample", "Message");
@@ -60,8 +60,8 @@ namespace SampleApplication
          TreeTabPage.Controls.Add(Tree);
          LinkTabPage.Controls.Add(HelpLinkLabel);
          Tabs.TabPages.AddRange(new[] { TreeTabPage, LinkTabPage });
-         Controls.Add(Menu);
-         MainMenuStrip = Menu;
+         Controls.Add(MenuBar);
+         MainMenuStrip = MenuBar;
       }
 
       private void Place(Control control, int x, int y)

@@ -83,6 +83,15 @@ namespace System.Windows.Automation
          {
             children.Add(new CaptionButtonElement(_window, CaptionButtonElement.Restore));
          }
+         // A Mono Form's only X child is the window whose id is Form.Handle.
+         foreach (IntPtr child in X11Desktop.Children(_window))
+         {
+            Form form = Control.FromHandle(child) as Form;
+            if (form != null)
+            {
+               children.AddRange(FormsElement.ChildrenOf(form));
+            }
+         }
          return children;
       }
 
