@@ -1,21 +1,23 @@
 // Part of the UI Automation stand-in: the Windows Forms controls of a Form of the calling process,
 // mapped as Windows maps them. Every read and action runs on the control's own UI thread.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace System.Windows.Automation
 {
    /// <summary>
-   /// A control of a Form, or a part of one: a tree node or a menu item.
+   /// A control of a Form, or a part of one: a tree node, a menu item, or an item of a combo or list box.
    /// </summary>
    internal sealed class FormsElement : AutomationElement
    {
       private static readonly AutomationPattern[] NoPatterns = new AutomationPattern[0];
       // The control whose UI thread runs every read and action on the target.
       private readonly Control _owner;
-      // A Control, a TreeNode or a ToolStripMenuItem.
+      // A Control, a TreeNode, a ToolStripMenuItem, or the index of an item of the owner's list.
       private readonly object _target;
 
       private FormsElement(Control owner, object target)
@@ -70,7 +72,19 @@ namespace System.Windows.Automation
             {
                return MapMenuItems(_owner, menuItem.DropDownItems);
             }
-            return new List<AutomationElement>();
+            List<AutomationElement> children = new List<AutomationElement>();
+            if (_target is ListControl)
+            {
+               for (int index = 0; index < ItemsOf(_owner).Count; index++)
+               {
+                  children.Add(new FormsElement(_owner, index));
+               }
+            }
+            else if (_target is TabPage)
+            {
+               children.AddRange(MapControls((TabPage)_target));
+            }
+            return children;
          });
       }
 
@@ -92,11 +106,23 @@ namespace System.Windows.Automation
       internal override void Invoke()
       {
          // As in UI Automation, the click is posted: what it does (a modal box) does not block the caller.
-         _owner.BeginInvoke((Action)(() =>
+         // It is posted to the window, since Mono loses what is posted to a hidden control.
+         _owner.TopLevelControl.BeginInvoke((Action)(() =>
          {
             if (_target is Button)
             {
                ((Button)_target).PerformClick();
+            }
+            else if (_target is TabPage)
+            {
+               Select();
+            }
+            else if (_target is LinkLabel)
+            {
+               // Mono's LinkLabel.PerformClick does nothing; OnLinkClicked raises LinkClicked.
+               LinkLabel linkLabel = (LinkLabel)_target;
+               typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                  .Invoke(linkLabel, new object[] { new LinkLabelLinkClickedEventArgs(linkLabel.Links[0]) });
             }
             else
             {
@@ -146,6 +172,10 @@ namespace System.Windows.Automation
                return (node.Nodes.Count == 0) ? ExpandCollapseState.LeafNode
                   : node.IsExpanded ? ExpandCollapseState.Expanded : ExpandCollapseState.Collapsed;
             }
+            if (_target is ComboBox)
+            {
+               return ((ComboBox)_target).DroppedDown ? ExpandCollapseState.Expanded : ExpandCollapseState.Collapsed;
+            }
             return ((ToolStripMenuItem)_target).DropDown.Visible ? ExpandCollapseState.Expanded : ExpandCollapseState.Collapsed;
          });
       }
@@ -157,6 +187,10 @@ namespace System.Windows.Automation
             if (_target is TreeNode)
             {
                ((TreeNode)_target).Expand();
+            }
+            else if (_target is ComboBox)
+            {
+               ((ComboBox)_target).DroppedDown = true;
             }
             else
             {
@@ -174,12 +208,42 @@ namespace System.Windows.Automation
             {
                ((TreeNode)_target).Collapse();
             }
+            else if (_target is ComboBox)
+            {
+               ((ComboBox)_target).DroppedDown = false;
+            }
             else
             {
                ((ToolStripMenuItem)_target).HideDropDown();
             }
             return true;
          });
+      }
+
+      internal override void Select()
+      {
+         OnUiThread(_owner, () =>
+         {
+            if (_target is int)
+            {
+               ((ListControl)_owner).SelectedIndex = (int)_target;
+            }
+            else if (_target is TabPage)
+            {
+               ((TabControl)_owner.Parent).SelectedTab = (TabPage)_target;
+            }
+            else
+            {
+               ((TreeNode)_target).TreeView.SelectedNode = (TreeNode)_target;
+            }
+            return true;
+         });
+      }
+
+      internal override AutomationElement[] GetSelection()
+      {
+         int selectedIndex = OnUiThread(_owner, () => ((ComboBox)_target).SelectedIndex);
+         return (selectedIndex < 0) ? new AutomationElement[0] : new AutomationElement[] { new FormsElement(_owner, selectedIndex) };
       }
 
       // The elements for a container's controls: a mapped control stands for itself, a tree view for
@@ -250,6 +314,26 @@ namespace System.Windows.Automation
          {
             return ControlType.TreeItem;
          }
+         if (target is ComboBox)
+         {
+            return ControlType.ComboBox;
+         }
+         if (target is ListBox)
+         {
+            return ControlType.List;
+         }
+         if (target is int)
+         {
+            return ControlType.ListItem;
+         }
+         if (target is TabPage)
+         {
+            return ControlType.TabItem;
+         }
+         if (target is LinkLabel)
+         {
+            return ControlType.Hyperlink;
+         }
          return (target is ToolStripMenuItem) ? ControlType.MenuItem : null;
       }
 
@@ -269,7 +353,23 @@ namespace System.Windows.Automation
          }
          if (target is TreeNode)
          {
-            return new[] { ExpandCollapsePattern.Pattern };
+            return new[] { ExpandCollapsePattern.Pattern, SelectionItemPattern.Pattern };
+         }
+         if (target is ComboBox)
+         {
+            return new[] { ExpandCollapsePattern.Pattern, SelectionPattern.Pattern };
+         }
+         if (target is int)
+         {
+            return new[] { SelectionItemPattern.Pattern };
+         }
+         if (target is TabPage)
+         {
+            return new[] { SelectionItemPattern.Pattern, InvokePattern.Pattern };
+         }
+         if (target is LinkLabel)
+         {
+            return new[] { InvokePattern.Pattern };
          }
          ToolStripMenuItem menuItem = target as ToolStripMenuItem;
          if (menuItem != null)
@@ -279,7 +379,8 @@ namespace System.Windows.Automation
          return NoPatterns;
       }
 
-      // The AccessibleName, else the visible text; a text box's text is its value, and a menu item's '&' is dropped.
+      // The AccessibleName, else the visible text; the text of a text, combo or list box is its value,
+      // and a menu item's '&' is dropped.
       private string Name()
       {
          Control control = _target as Control;
@@ -289,7 +390,11 @@ namespace System.Windows.Automation
             {
                return control.AccessibleName;
             }
-            return (control is TextBox) ? "" : control.Text;
+            return ((control is TextBox) || (control is ListControl)) ? "" : control.Text;
+         }
+         if (_target is int)
+         {
+            return ((ListControl)_owner).GetItemText(ItemsOf(_owner)[(int)_target]);
          }
          TreeNode node = _target as TreeNode;
          return (node != null) ? node.Text : ((ToolStripItem)_target).Text.Replace("&", "");
@@ -302,8 +407,17 @@ namespace System.Windows.Automation
          {
             return control.Name;
          }
+         if (_target is int)
+         {
+            return _target.ToString();
+         }
          TreeNode node = _target as TreeNode;
          return (node != null) ? node.Name : ((ToolStripItem)_target).Name;
+      }
+
+      private static IList ItemsOf(Control listControl)
+      {
+         return (listControl is ComboBox) ? (IList)((ComboBox)listControl).Items : ((ListBox)listControl).Items;
       }
 
       // Runs the read or action on the control's UI thread, as a UI Automation provider does.

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Automation;
 using System.Windows.Forms;
 using SampleApplication;
 using Xunit;
@@ -7,8 +8,8 @@ using Xunit;
 namespace BREWTools.UITest.Common.Tests
 {
    /// <summary>
-   /// Jobs 6 to 11 on the sample Form shown in this process: text boxes, buttons, check boxes,
-   /// trees, finding elements and menus.
+   /// Jobs 6 to 17 on the sample Form shown in this process: text boxes, buttons, check boxes,
+   /// trees, finding elements, menus, selection, keys, combo and list boxes, tabs and links.
    /// </summary>
    public class ControlTests : IDisposable
    {
@@ -103,6 +104,67 @@ namespace BREWTools.UITest.Common.Tests
             Assert.Throws<NullReferenceException>(() => _wrapper.ExpandCollapseTreeView("absent", true, false)).Message);
          Assert.Equal("Agree Menu control not found, check controlPropertyName & automationIdProperty values",
             Assert.Throws<NullReferenceException>(() => _wrapper.ExpandMenu("Agree", false, false)).Message);
+      }
+
+      [Fact]
+      public void SelectUIElementSelectsByNameByAutomationIdAndByControlType()
+      {
+         Assert.Equal("Banana", _wrapper.SelectUIElement("Banana", false).Current.Name);
+         Assert.Equal("Banana", _window.Read(() => _window.Form.FruitListBox.SelectedItem));
+         _wrapper.SelectUIElement("linkTabPage", true);
+         Assert.Equal("linkTabPage", _window.Read(() => _window.Form.Tabs.SelectedTab.Name));
+         _wrapper.SelectUIElement("owlNode", true);
+         Assert.Equal("Owl", _window.Read(() => _window.Form.Tree.SelectedNode.Text));
+
+         _wrapper.SelectUIElement(ControlType.TreeItem);
+         Assert.Equal("Animals", _window.Read(() => _window.Form.Tree.SelectedNode.Text));
+      }
+
+      [Fact]
+      public void SendKeyTypesIntoTheControlItFocusesAndThenIntoTheFocusedOne()
+      {
+         _wrapper.SendKey("nameTextBox", true, "ab");
+         SampleWindow.WaitUntil(() => _window.Read(() => _window.Form.NameTextBox.Text) == "ab", "the keys reached the text box");
+
+         _wrapper.SendKey("c");
+         SampleWindow.WaitUntil(() => _window.Read(() => _window.Form.NameTextBox.Text) == "abc", "the key reached the focused control");
+      }
+
+      [Fact]
+      public void ComboBoxItemsAreListedSelectedAndRead()
+      {
+         Assert.Equal("", _wrapper.GetCurrentSelectionInComboBox("Color", false));
+         Assert.Equal(new[] { "Red", "Green", "Blue" }, _wrapper.ExpandComboBox("colorComboBox", true));
+
+         _wrapper.SelectComboBoxElement("Color", "Green", false, false);
+         Assert.Equal("Green", _window.Read(() => _window.Form.ColorComboBox.SelectedItem));
+         Assert.False(_window.Read(() => _window.Form.ColorComboBox.DroppedDown));
+         Assert.Equal("Green", _wrapper.GetCurrentSelectionInComboBox("colorComboBox", true));
+      }
+
+      [Fact]
+      public void GetListBoxItemsListsTheItems()
+      {
+         Assert.Equal(new[] { "Apple", "Banana", "Cherry" }, _wrapper.GetListBoxItems("Fruit", false));
+         Assert.Equal(new[] { "Apple", "Banana", "Cherry" }, _wrapper.GetListBoxItems("fruitListBox", true));
+      }
+
+      [Fact]
+      public void TabItemsAreSelectedAndInvoked()
+      {
+         _wrapper.ClickTabItem("Link", false);
+         Assert.Equal("linkTabPage", _window.Read(() => _window.Form.Tabs.SelectedTab.Name));
+
+         _wrapper.ClickRibbonTabItem("treeTabPage", true);
+         SampleWindow.WaitUntil(() => _window.Read(() => _window.Form.Tabs.SelectedTab.Name) == "treeTabPage", "the tab was invoked");
+      }
+
+      [Fact]
+      public void ClickHyperLinkRaisesLinkClicked()
+      {
+         _wrapper.ClickHyperLink("helpLinkLabel", true);
+
+         SampleWindow.WaitUntil(() => _window.Read(() => _window.Form.StatusLabel.Text) == "Help", "the link handler wrote the status");
       }
    }
 }
