@@ -129,19 +129,8 @@ namespace System.Windows.Automation
          {
             return _name;
          }
-         if (property == ControlTypeProperty)
-         {
-            return ControlType.Button;
-         }
-         if (property == ProcessIdProperty)
-         {
-            return X11Desktop.ProcessId(_window);
-         }
-         if (property == IsSelectionItemPatternAvailableProperty)
-         {
-            return false;
-         }
-         return "";
+         // The other properties, its process among them, are the window's.
+         return (property == ControlTypeProperty) ? ControlType.Button : new WindowElement(_window).GetPropertyValue(property);
       }
 
       internal override List<AutomationElement> GetChildren()

@@ -182,42 +182,12 @@ namespace System.Windows.Automation
 
       internal override void Expand()
       {
-         OnUiThread(_owner, () =>
-         {
-            if (_target is TreeNode)
-            {
-               ((TreeNode)_target).Expand();
-            }
-            else if (_target is ComboBox)
-            {
-               ((ComboBox)_target).DroppedDown = true;
-            }
-            else
-            {
-               ((ToolStripMenuItem)_target).ShowDropDown();
-            }
-            return true;
-         });
+         SetExpanded(true);
       }
 
       internal override void Collapse()
       {
-         OnUiThread(_owner, () =>
-         {
-            if (_target is TreeNode)
-            {
-               ((TreeNode)_target).Collapse();
-            }
-            else if (_target is ComboBox)
-            {
-               ((ComboBox)_target).DroppedDown = false;
-            }
-            else
-            {
-               ((ToolStripMenuItem)_target).HideDropDown();
-            }
-            return true;
-         });
+         SetExpanded(false);
       }
 
       internal override void Select()
@@ -244,6 +214,38 @@ namespace System.Windows.Automation
       {
          int selectedIndex = OnUiThread(_owner, () => ((ComboBox)_target).SelectedIndex);
          return (selectedIndex < 0) ? new AutomationElement[0] : new AutomationElement[] { new FormsElement(_owner, selectedIndex) };
+      }
+
+      private void SetExpanded(bool expanded)
+      {
+         OnUiThread(_owner, () =>
+         {
+            TreeNode node = _target as TreeNode;
+            if (node != null)
+            {
+               if (expanded)
+               {
+                  node.Expand();
+               }
+               else
+               {
+                  node.Collapse();
+               }
+            }
+            else if (_target is ComboBox)
+            {
+               ((ComboBox)_target).DroppedDown = expanded;
+            }
+            else if (expanded)
+            {
+               ((ToolStripMenuItem)_target).ShowDropDown();
+            }
+            else
+            {
+               ((ToolStripMenuItem)_target).HideDropDown();
+            }
+            return true;
+         });
       }
 
       // The elements for a container's controls: a mapped control stands for itself, a tree view for
