@@ -38,10 +38,10 @@ namespace BREWTools.UITest.Common
          // Initialize retry count
          int iRetryCnt = 0;
 
-         // The process is started before the search, and the search runs by caption, so any
-         // top-level window already open with the same caption can be picked up instead of the new
-         // one.
-         Process.Start(executablePath);
+         // The search runs by caption and by the started process's Id, so a top-level window
+         // already open with the same caption in another instance is not picked up instead of the
+         // new one.
+         Process myApp = Process.Start(executablePath);
          // This allows up to WAIT_CNT_APP (100) attempts, with a sleep of milliSecs before each
          // one. For example, 500 ms gives about 50 s before the exception. The first search only
          // happens after the first sleep.
@@ -55,15 +55,20 @@ namespace BREWTools.UITest.Common
 
             // Get Automation element mapped with a applicaiton window
             _aeAppWindow = AutomationElement.RootElement.FindFirst(TreeScope.Children,
-               new PropertyCondition(AutomationElement.NameProperty, windowsCaption));
+               new AndCondition(
+                  new PropertyCondition(AutomationElement.NameProperty, windowsCaption),
+                  new PropertyCondition(AutomationElement.ProcessIdProperty, myApp.Id)));
          }
+
+         // Release the process handle
+         myApp.Dispose();
 
          // Verify whether window has been located
          if (_aeAppWindow == null)
          {
             // This is reached only after all retries return null. The caption has to match the
-            // window's Name exactly, and TreeScope.Children limits the search to top-level windows
-            // directly under the desktop.
+            // window's Name exactly and the window has to belong to the started process.
+            // TreeScope.Children limits the search to top-level windows directly under the desktop.
             throw new Exception("Couldn't able to locate Application Window: " + executablePath);
          }
         
@@ -149,6 +154,9 @@ namespace BREWTools.UITest.Common
             System.Threading.Thread.Sleep(milliSecs);
          }
 
+         // Release the process handle
+         myApp.Dispose();
+
          // Verify whether window has been located
          if (_aeAppWindow == null)
          {
@@ -167,6 +175,7 @@ namespace BREWTools.UITest.Common
       {
          // Declare Varables
          WindowPattern objAppWindow = null;
+         object objPattern = null;
 
 
          // Retrieve window pattern handle of the application window
@@ -174,9 +183,17 @@ namespace BREWTools.UITest.Common
          {
             // This is retried up to WAIT_CNT (50) times with a 100 ms sleep each time, which
             // allows up to about 5 s for the window to expose WindowPattern. The sleep also runs
-            // once after a successful lookup.
-            objAppWindow = _aeAppWindow.GetCurrentPattern(WindowPattern.Pattern) as WindowPattern;
+            // once after a successful lookup. TryGetCurrentPattern gives false, where
+            // GetCurrentPattern would throw, while the window does not expose the pattern yet.
+            _aeAppWindow.TryGetCurrentPattern(WindowPattern.Pattern, out objPattern);
+            objAppWindow = objPattern as WindowPattern;
             System.Threading.Thread.Sleep(TIMEOUT_PERIOD);
+         }
+
+         // Check if the window pattern is found
+         if (objAppWindow == null)
+         {
+            throw new NullReferenceException("Application window does not support WindowPattern");
          }
 
          // Close Window
@@ -1095,6 +1112,8 @@ namespace BREWTools.UITest.Common
 
          // Expand ComboBox
          objCombo.Expand();
+         // The 300 ms pause before this search gives the opened list time to populate.
+         System.Threading.Thread.Sleep(300);
 
          // Get the list UI elements
          classElementCollection = aeElement.FindAll(TreeScope.Descendants,
@@ -1106,8 +1125,7 @@ namespace BREWTools.UITest.Common
          // Get the child names
          for (int i = 0; i < classElementCollection.Count; i++)
          {
-            // The items are collected right after Expand with no pause. Convert.ToString turns a
-            // null Name into an empty string. The combo is left expanded.
+            // Convert.ToString turns a null Name into an empty string. The combo is left expanded.
             retValues[i] = Convert.ToString(classElementCollection[i].Current.Name);
          }
 

@@ -71,6 +71,15 @@ namespace System.Windows.Automation
       }
 
       /// <summary>
+      /// Gives the pattern object and true when the element supports the pattern, else null and false.
+      /// </summary>
+      public bool TryGetCurrentPattern(AutomationPattern pattern, out object patternObject)
+      {
+         patternObject = GetCurrentPattern(pattern);
+         return patternObject != null;
+      }
+
+      /// <summary>
       /// Gives the element the keyboard focus.
       /// </summary>
       public void SetFocus()
