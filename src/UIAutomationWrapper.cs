@@ -1154,7 +1154,7 @@ namespace BREWTools.UITest.Common
          AndCondition searchCriteria = null;
          // Both branches of the item condition also require IsSelectionItemPatternAvailable, so an
          // item's text label inside the list is not matched.
-         AndCondition searchCriteria1 = null;
+         AndCondition itemSearchCriteria = null;
 
          //Checked identification of control using AutomationId or Name property
          if (comboBoxAutomationIdProperty == true)
@@ -1181,14 +1181,14 @@ namespace BREWTools.UITest.Common
          if (dropDownItemautomationIdProperty == true)
          {
             // Search criteria for the drop down item
-            searchCriteria1 = new AndCondition(
+            itemSearchCriteria = new AndCondition(
                               new PropertyCondition(AutomationElement.AutomationIdProperty, comboBoxItemPropertyName),
                               new PropertyCondition(AutomationElement.IsSelectionItemPatternAvailableProperty, true));
          }
          else
          {
             // Search criteria for the drop down item
-            searchCriteria1 = new AndCondition(
+            itemSearchCriteria = new AndCondition(
                           new PropertyCondition(AutomationElement.NameProperty, comboBoxItemPropertyName),
                           new PropertyCondition(AutomationElement.IsSelectionItemPatternAvailableProperty, true));
          }
@@ -1226,7 +1226,7 @@ namespace BREWTools.UITest.Common
 
 
          // Locate the item in ComboBox
-         aeElement = aeCombo.FindFirst(TreeScope.Descendants, searchCriteria1);
+         aeElement = aeCombo.FindFirst(TreeScope.Descendants, itemSearchCriteria);
 
          // Check if the item is found
          if (aeElement == null)
@@ -1465,12 +1465,12 @@ namespace BREWTools.UITest.Common
       public void ClickRibbonTabItem(string controlPropertyName, bool automationIdProperty)
       {
          // Locate the Tab item
-         AutomationElement aeMenu = null;
+         AutomationElement aeTabItem = null;
          // This is the same TabItem condition as in ClickTabItem, but the item is activated
          // through InvokePattern.
          AndCondition searchCriteria = null;
          // Tabs that are invoked rather than selected must expose InvokePattern.
-         InvokePattern objMenu;
+         InvokePattern objTabItem;
 
          // Initialize counter
          int iRetryCnt = 0;
@@ -1493,11 +1493,11 @@ namespace BREWTools.UITest.Common
          }
          
          // Search for Tab item
-         while ((aeMenu == null) && (iRetryCnt < WAIT_CNT))
+         while ((aeTabItem == null) && (iRetryCnt < WAIT_CNT))
          {
             
             // Get Automation element mapped with a Tab item
-            aeMenu = _aeAppWindow.FindFirst(TreeScope.Descendants,searchCriteria); 
+            aeTabItem = _aeAppWindow.FindFirst(TreeScope.Descendants,searchCriteria); 
                   
             
             // This allows up to 50 attempts × 100 ms, about 5 s. It sleeps even after a successful
@@ -1508,22 +1508,22 @@ namespace BREWTools.UITest.Common
          }
 
          // Check if the Element is found
-         if (aeMenu == null)
+         if (aeTabItem == null)
          {
              // This is reached only after all attempts fail.
              throw new NullReferenceException(controlPropertyName + " Tab item not found, check controlPropertyName & automationIdProperty values");
          }
 
          // Retrieve InvokePattern handle of the Tab item
-         objMenu = aeMenu.GetCurrentPattern(InvokePattern.Pattern) as InvokePattern;
-         if (objMenu == null)
+         objTabItem = aeTabItem.GetCurrentPattern(InvokePattern.Pattern) as InvokePattern;
+         if (objTabItem == null)
          {
              // A tab exposing only SelectionItemPattern ends up here. Use ClickTabItem for those.
              throw new NullReferenceException(controlPropertyName + " Tab item is not enabled");
          }
 
          // Click tab item
-         objMenu.Invoke();
+         objTabItem.Invoke();
 
          // The return adds nothing here.
          return;
@@ -1538,11 +1538,11 @@ namespace BREWTools.UITest.Common
       public void ClickHyperLink(string controlPropertyName, bool automationIdProperty)
       {
          // Locate the HyperLink
-         AutomationElement aeMenu = null;
+         AutomationElement aeHyperLink = null;
          // The Hyperlink type restriction keeps plain text with the same name from matching.
          AndCondition searchCriteria = null;
          // The link is activated through InvokePattern.
-         InvokePattern objMenu;
+         InvokePattern objHyperLink;
 
          
         
@@ -1564,25 +1564,25 @@ namespace BREWTools.UITest.Common
          }
 
           // Get Automation element mapped with a HyperLink
-         aeMenu = _aeAppWindow.FindFirst(TreeScope.Descendants,searchCriteria); 
+         aeHyperLink = _aeAppWindow.FindFirst(TreeScope.Descendants,searchCriteria); 
          
          // Check if the Element is found
-         if (aeMenu == null)
+         if (aeHyperLink == null)
          {
              // There is a single search with no retry, so the link must already be present.
              throw new NullReferenceException(controlPropertyName + " HyperLink item not found, check controlPropertyName & automationIdProperty values");
          }
 
          // Retrieve InvokePattern handle of the HyperLink
-         objMenu = aeMenu.GetCurrentPattern(InvokePattern.Pattern) as InvokePattern;
-         if (objMenu == null)
+         objHyperLink = aeHyperLink.GetCurrentPattern(InvokePattern.Pattern) as InvokePattern;
+         if (objHyperLink == null)
          {
              // A link without InvokePattern ends up here.
              throw new NullReferenceException(controlPropertyName + " HyperLink item is not enabled");
          }
 
          // Click hyperlink
-         objMenu.Invoke();
+         objHyperLink.Invoke();
 
          // The return adds nothing here.
          return;
