@@ -1125,8 +1125,8 @@ namespace BREWTools.UITest.Common
          // Get the child names
          for (int i = 0; i < classElementCollection.Count; i++)
          {
-            // Convert.ToString turns a null Name into an empty string. The combo is left expanded.
-            retValues[i] = Convert.ToString(classElementCollection[i].Current.Name);
+            // The combo is left expanded.
+            retValues[i] = classElementCollection[i].Current.Name;
          }
 
          // Return the string value of the element
@@ -1388,9 +1388,8 @@ namespace BREWTools.UITest.Common
          // Get the child names
          for (int i = 0; i < classElementCollection.Count; i++)
          {
-            // Convert.ToString gives "" for a null Name. Virtualized lists may only report items
-            // that are currently realized.
-            retValues[i] = Convert.ToString(classElementCollection[i].Current.Name);
+            // Virtualized lists may only report items that are currently realized.
+            retValues[i] = classElementCollection[i].Current.Name;
          }
 
          // Return the string value of the element
