@@ -1217,11 +1217,8 @@ namespace BREWTools.UITest.Common
 
          // Expand ComboBox
          objCombo.Expand();
-         // Get the list UI elements
+         // The 300 ms pause before the item search gives the opened list time to populate.
          System.Threading.Thread.Sleep(300);
-         // The 300 ms pause before this search gives the opened list time to populate.
-         AutomationElementCollection classElementCollection = aeCombo.FindAll(TreeScope.Descendants,
-                                new PropertyCondition(AutomationElement.IsSelectionItemPatternAvailableProperty, true));
 
 
 
