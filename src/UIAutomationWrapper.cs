@@ -346,9 +346,6 @@ namespace BREWTools.UITest.Common
 
          // Set value
          objTextBox.SetValue(value);
-
-         // The return adds nothing here; the method ends after SetValue either way.
-         return;
       }
 
       /// <summary>
@@ -485,9 +482,6 @@ namespace BREWTools.UITest.Common
 
          // Click Button
          objButton.Invoke();
-
-         // The return adds nothing here.
-         return;
       }
 
       /// <summary>
@@ -561,8 +555,6 @@ namespace BREWTools.UITest.Common
                 toggleChkCtrl.Toggle();
             }
          }
-         // The return adds nothing here.
-         return;
       }
 
       /// <summary>
@@ -810,9 +802,7 @@ namespace BREWTools.UITest.Common
 
          // Expand menu item
          objMenu.Expand();
-
-         // The return adds nothing here. The submenu may still be opening when this returns.
-         return;
+         // The submenu may still be opening when this method returns.
       }
 
 
@@ -894,9 +884,6 @@ namespace BREWTools.UITest.Common
 
          // Click menu item
          objMenu.Invoke();
-
-         // The return adds nothing here.
-         return;
       }
 
 
@@ -1520,9 +1507,6 @@ namespace BREWTools.UITest.Common
 
          // Click tab item
          objTabItem.Invoke();
-
-         // The return adds nothing here.
-         return;
       }
 
       /// <summary>
@@ -1579,9 +1563,6 @@ namespace BREWTools.UITest.Common
 
          // Click hyperlink
          objHyperLink.Invoke();
-
-         // The return adds nothing here.
-         return;
       }
       
     }
