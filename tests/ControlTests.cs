@@ -8,7 +8,7 @@ using Xunit;
 namespace BREWTools.UITest.Common.Tests
 {
    /// <summary>
-   /// Jobs 6 to 17 on the sample Form shown in this process: text boxes, buttons, check boxes,
+   /// The sample Form shown in this process: text boxes, buttons, check boxes,
    /// trees, finding elements, menus, selection, keys, combo and list boxes, tabs and links.
    /// </summary>
    public class ControlTests : IDisposable

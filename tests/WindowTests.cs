@@ -6,7 +6,7 @@ using Xunit;
 namespace BREWTools.UITest.Common.Tests
 {
    /// <summary>
-   /// Jobs 1 to 5: launching or finding the window, closing and resizing it.
+   /// Launching or finding the window, closing and resizing it.
    /// </summary>
    public class WindowTests : IDisposable
    {
